@@ -395,4 +395,9 @@ namespace Platform_Engine
             return Math.Abs(dec - secs / 2) / secs;
         }
     }
+
+    /// <summary>
+    /// The short name the rest of the game uses for Globals.
+    /// </summary>
+    class Gl : Globals { }
 }
