@@ -61,7 +61,7 @@ namespace Platform_Engine {
                     SaveLevel();
                     // Saving reloads the level, so the player is rebuilt at the possibly moved
                     // start point.
-                    Client.player1 = new Player(Client.level.playerStart, new Vector2(32, 32), Gl.Load("player"));
+                    Client.player1 = new Player(Client.level.playerStart, new Vector2(32, 32), Gl.Load("playersheet"));
                 }
 
                 // Fills every layer of every cell, not only the current layer.

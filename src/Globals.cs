@@ -50,6 +50,7 @@ namespace Platform_Engine
             dot = new Texture2D(graphics, 1, 1);
             dot.SetData(new[] { Color.White });
             View.Initialize();
+            View3d.Initialize();
             Client.LoadContent();
             Editor.LoadContent();
             font = Load<SpriteFont>("Font1");
@@ -252,6 +253,7 @@ namespace Platform_Engine
         public static void UpdateAfter()
         {
             View.Update();
+            View3d.Update();
             keyboardLast = keyboard;
             mouseLast = mouse;
             gamepadLast = gamepad;

@@ -15,15 +15,15 @@ namespace Platform_Engine
     {
 
         /// <summary>
-        /// Format: a header line "width,height,tileSheet,layers", then one line per row. Cells are
-        /// split by "|", and each cell holds "type,tileX,tileY", then an X,Y pair per layer, then
-        /// the sign text for signs.
+        /// Format: a header line "width,height,tileSheet,layers,startX,startY", then one line per
+        /// row. Cells are split by "|", and each cell holds "type,tileX,tileY", then an X,Y pair per
+        /// layer, then the sign text for signs.
         /// </summary>
         public static Level LoadLevel2(Point worldGrid)
         {
             // The world grid coordinates are joined with no separator, so (3,4) reads
-            // Levels\L34.txt under the content root.
-            string path = Globals.Content.RootDirectory + "\\Levels\\L" + (worldGrid.X) + worldGrid.Y + ".txt";
+            // Levels/L34.txt under the content root.
+            string path = Path.Combine(Globals.Content.RootDirectory, "Levels", "L" + worldGrid.X + worldGrid.Y + ".txt");
             Level level;
             if (File.Exists(path))
             {
@@ -41,6 +41,7 @@ namespace Platform_Engine
                     level = new Level(w, h, numLayers);
                     level.worldGrid = worldGrid;
                     level.SetTileSheet(tileSheetRef);
+                    level.playerStart = new Point(int.Parse(LineVals[4]), int.Parse(LineVals[5]));
 
                     // A file with fewer row lines than the header's height stops with an exception
                     // naming the missing row.
@@ -114,10 +115,10 @@ namespace Platform_Engine
         /// </summary>
         public static void SaveLevel2(Level level, Point worldGrid)
         {
-            string path = Globals.Content.RootDirectory + "\\Levels\\L" + (worldGrid.X) + worldGrid.Y + ".txt";
+            string path = Path.Combine(Globals.Content.RootDirectory, "Levels", "L" + worldGrid.X + worldGrid.Y + ".txt");
             using (StreamWriter outFile = new StreamWriter(path))
             {
-                outFile.WriteLine(level.width + "," + level.height + "," + level.tileSheetRef + "," + level.numLayers);
+                outFile.WriteLine(level.width + "," + level.height + "," + level.tileSheetRef + "," + level.numLayers + "," + level.playerStart.X + "," + level.playerStart.Y);
 
                 for (int y = 0; y < level.height; y++)
                 {
