@@ -10,7 +10,7 @@ namespace Microsoft.Xna.Framework.Input
     {
         A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
         D0, D1, D2, D3, D4, D5, D6, D7, D8, D9,
-        Space, Back, Enter, Escape, Left, Right, Up, Down, F5,
+        Space, Back, Enter, Escape, Left, Right, Up, F5,
         LeftShift, RightShift, LeftControl, RightControl, LeftAlt,
         OemTilde, OemMinus, OemPlus, OemOpenBrackets, OemCloseBrackets, OemSemicolon, OemQuotes, OemPeriod, OemQuestion
     }
