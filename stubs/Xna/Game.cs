@@ -23,7 +23,7 @@ namespace Microsoft.Xna.Framework
         public bool IsMouseVisible { get; set; }
 
         /// <summary>
-        /// Initialize, then one Update and Draw per line of input, 1/60 s of game time apart, until
+        /// Initialize, then one Update and Draw per frame of input, 1/60 s of game time apart, until
         /// Exit or the end of input.
         /// </summary>
         public void Run()
