@@ -111,6 +111,10 @@ namespace Platform_Engine {
                 player1.enterPos = player1.position;
                 worldGrid.X++;
             }
+
+            // The new room may have fewer layers than the one left.
+            if (Editor.usingLayer >= level.numLayers)
+                Editor.usingLayer = level.numLayers - 1;
         }
     }
 }

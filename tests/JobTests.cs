@@ -64,8 +64,10 @@ namespace Platform_Engine
         public void CrossingTheRightEdgeSavesTheRoomAndEntersTheNext()
         {
             // Right click empties the wall cell (19,18) above the floor; the player walks out
-            // through it, then ~ puts it back where it entered.
-            string output = GameRun.Run("70", "Mouse=620,590 MouseRight", "150 Right", "OemTilde");
+            // through it and paints tile (2,0), then ~ puts it back where it entered. The sixth
+            // layer, chosen before, is past the new room's five, so the last one is painted.
+            string output = GameRun.Run("70", "Mouse=620,590 MouseRight", "LeftControl N", "Wheel=-60", "150 Right",
+                "D2 Mouse=673,1 MouseLeft", "Mouse=170,170 MouseLeft", "OemTilde");
 
             Assert.Equal(new Point(1, 0), Client.worldGrid);
             Assert.Contains("| 1,0 |", output);
@@ -73,6 +75,7 @@ namespace Platform_Engine
             Assert.StartsWith("0,", File.ReadAllLines(GameRun.RoomFile(0, 0))[1 + 18].Split('|')[19]);
             Assert.Equal(0, Client.player1.enterPos.X);
             Assert.Equal(Client.player1.enterPos, Client.player1.position);
+            Assert.Equal(new Point(2, 0), Client.level.layers[4][5, 5]);
         }
 
         [Fact]
