@@ -91,7 +91,7 @@ namespace Platform_Engine
                 {
                     // Cells outside the grid are skipped, so the margin can reach past the level
                     // edges without indexing out of range.
-                    if (x >= 0 && x < Client.level.width && y >= 0 && y < level.height)
+                    if (x >= 0 && x < level.width && y >= 0 && y < level.height)
                     {
                         if (level.IsSolid(x, y))
                         {

@@ -55,6 +55,11 @@ namespace Platform_Engine
             Assert.Equal(608 - 32, player.position.X);
             Assert.Equal(0, player.velocity.X);
             Assert.True(player.collisions.right);
+
+            // The level given is checked to its own width, here wider than the room loaded.
+            player = PlayerMoving(894, 288, 5, 0);
+            Gl.MoveCollision(player, LevelHandler.CreateEmptyLevel(30, 20, 1, Point.Zero));
+            Assert.Equal(928 - 32, player.position.X);
         }
 
         [Fact]
