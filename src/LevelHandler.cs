@@ -22,8 +22,9 @@ namespace Platform_Engine
         public static Level LoadLevel2(Point worldGrid)
         {
             // The world grid coordinates are joined with no separator, so (3,4) reads
-            // Levels/L34.txt under the content root.
-            string path = Path.Combine(Globals.Content.RootDirectory, "Levels", "L" + worldGrid.X + worldGrid.Y + ".txt");
+            // Levels/L34.txt under the content root. When either has more than one digit an
+            // underscore parts them, so (1,23) and (12,3) read L1_23.txt and L12_3.txt.
+            string path = Path.Combine(Globals.Content.RootDirectory, "Levels", "L" + worldGrid.X + (Math.Abs(worldGrid.X) < 10 && Math.Abs(worldGrid.Y) < 10 ? "" : "_") + worldGrid.Y + ".txt");
             Level level;
             if (File.Exists(path))
             {
@@ -115,7 +116,7 @@ namespace Platform_Engine
         /// </summary>
         public static void SaveLevel2(Level level, Point worldGrid)
         {
-            string path = Path.Combine(Globals.Content.RootDirectory, "Levels", "L" + worldGrid.X + worldGrid.Y + ".txt");
+            string path = Path.Combine(Globals.Content.RootDirectory, "Levels", "L" + worldGrid.X + (Math.Abs(worldGrid.X) < 10 && Math.Abs(worldGrid.Y) < 10 ? "" : "_") + worldGrid.Y + ".txt");
             using (StreamWriter outFile = new StreamWriter(path))
             {
                 outFile.WriteLine(level.width + "," + level.height + "," + level.tileSheetRef + "," + level.numLayers + "," + level.playerStart.X + "," + level.playerStart.Y);
@@ -154,7 +155,7 @@ namespace Platform_Engine
                         }
 
                         // The sign text goes last. ConvertStringBack keeps the text on one line so
-                        // the row stays one line.
+                        // the row stays one line, and one field so the cell stays whole.
                         if (level.grid[x, y].type == gridType.Sign)
                         {
                             GridSign sign = (GridSign)level.grid[x, y];
@@ -230,11 +231,12 @@ namespace Platform_Engine
         }
 
         /// <summary>
-        /// Turns each two-character backslash-n sequence into a newline.
+        /// Turns each two-character backslash-n sequence into a newline, and backslash-c and
+        /// backslash-p back into ',' and '|'.
         /// </summary>
         public static string ConvertString(string line)
         {
-            string convertedLine = line;
+            string convertedLine = line.Replace("\\c", ",").Replace("\\p", "|");
             //replace \n with an actual new line
             for(int i = 0; i < convertedLine.Length - 1; i++){
                 if (convertedLine.Substring(i,2) == "\\n"){
@@ -246,7 +248,8 @@ namespace Platform_Engine
         }
 
         /// <summary>
-        /// The reverse of ConvertString: each newline becomes backslash-n.
+        /// The reverse of ConvertString: each newline becomes backslash-n, and ',' and '|', which
+        /// would split the cell, become backslash-c and backslash-p.
         /// </summary>
         public static string ConvertStringBack (string con)
         {
@@ -262,6 +265,7 @@ namespace Platform_Engine
                     convertedString = convertedString.Insert(i, "\\n");
                 }
             }
+            convertedString = convertedString.Replace(",", "\\c").Replace("|", "\\p");
 
             return convertedString;
         }

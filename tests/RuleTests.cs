@@ -109,6 +109,18 @@ namespace Platform_Engine
         }
 
         [Fact]
+        public void SavedRoomsKeepTheirOwnFilesAndSignTextWithCommasAndBars()
+        {
+            Client.level.grid[2, 1] = new GridSign(new Point(4, 2), "a,b|c");
+            LevelHandler.SaveLevel2(Client.level, new Point(1, 23));
+            LevelHandler.SaveLevel2(LevelHandler.CreateEmptyLevel(20, 20, 3, Point.Zero), new Point(12, 3));
+
+            Level room = LevelHandler.LoadLevel2(new Point(1, 23));
+            Assert.Equal(5, room.numLayers);
+            Assert.Equal("a,b|c", ((GridSign)room.grid[2, 1]).text);
+        }
+
+        [Fact]
         public void TheViewMapsWorldAndScreenBothWaysEasesAndKeepsInsideItsClamps()
         {
             View.position = new Vector2(500, 320);
