@@ -43,9 +43,8 @@ namespace Platform_Engine
                 return ( position + 30 * Calc.dirVec(xRot,zRot,true));     
             } 
             set {
-                // Horizontal distance is taken to the current lookAt, not to value, so elevation
-                // uses the old target's ground distance.
-                float distance = Vector2.Distance(new Vector2(lookAt.X,lookAt.Y), new Vector2(position.X,position.Y));
+                // Elevation is taken over the new target's ground distance.
+                float distance = Vector2.Distance(new Vector2(value.X,value.Y), new Vector2(position.X,position.Y));
 
                 zRot = MathHelper.ToDegrees((float)Math.Atan2(value.Z - position.Z, distance));
                 xRot = MathHelper.ToDegrees((float)Math.Atan2(value.Y - position.Y, value.X - position.X));

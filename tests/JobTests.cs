@@ -214,6 +214,10 @@ namespace Platform_Engine
             Matrix view = View3d.viewMatrix;
             Assert.Equal(-30, target.X * view.M13 + target.Y * view.M23 + target.Z * view.M33 + view.M43, 3);
             Assert.Equal(View3d.projMatrix.M22 * 640 / 800, View3d.projMatrix.M11, 3);
+
+            // A nearer, higher target: the camera looks along (0,1,1) to it.
+            View3d.lookAt = new Vector3(0, 10, 20);
+            Assert.Equal(View3d.lookAt.Y, View3d.lookAt.Z - 10, 3);
         }
     }
 }
