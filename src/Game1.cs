@@ -126,10 +126,10 @@ namespace Platform_Engine
 
             Client.Draw();
 
+            spriteBatch.End();
+
             pixelate.CurrentTechnique.Passes[0].End();
             pixelate.End();
-
-            spriteBatch.End();
 
             base.Draw(gameTime);
         }
