@@ -73,11 +73,11 @@ namespace Platform_Engine
                 Vector2 size = Globals.font.MeasureString(text);
                 // A half-transparent black box the size of the text, centred at the top of the
                 // screen.
-                Globals.spriteBatch.Draw(Globals.dot, new Rectangle((int)(View.RightSide / 2f -size.X/2), 0, (int)size.X, (int)size.Y), new Color(Color.Black, 0.5f));
+                Globals.spriteBatch.Draw(Globals.dot, new Rectangle((int)(View.actualScreenCenter.X -size.X/2), 0, (int)size.X, (int)size.Y), new Color(Color.Black, 0.5f));
                 // The black copy shifted by one pixel is a drop shadow under the white text. The
                 // origin at half the text width centres both copies.
-                Globals.spriteBatch.DrawString(Globals.font, text, new Vector2((int)(View.RightSide / 2f) + 1,1), Color.Black, 0, new Vector2((int)(size.X / 2f), 0), 1, SpriteEffects.None, 0);
-                Globals.spriteBatch.DrawString(Globals.font, text, new Vector2((int)(View.RightSide / 2f), 0), Color.White, 0, new Vector2((int)(size.X / 2f), 0), 1, SpriteEffects.None, 0);
+                Globals.spriteBatch.DrawString(Globals.font, text, new Vector2((int)(View.actualScreenCenter.X) + 1,1), Color.Black, 0, new Vector2((int)(size.X / 2f), 0), 1, SpriteEffects.None, 0);
+                Globals.spriteBatch.DrawString(Globals.font, text, new Vector2((int)(View.actualScreenCenter.X), 0), Color.White, 0, new Vector2((int)(size.X / 2f), 0), 1, SpriteEffects.None, 0);
             }
         }
     }
