@@ -383,7 +383,8 @@ namespace Platform_Engine
 
         /// <summary>
         /// Only the millisecond part of the total time is used, so dec stays between 0 and 0.999.
-        /// With secs 1 and dec 0.25, the result is |0.25 - 0.5| / 1 = 0.25.
+        /// The result runs from max down to min and back over secs: with min 0, max 1, secs 1 and
+        /// dec 0.25, it is 2 * |0.25 - 0.5| / 1 = 0.5.
         /// </summary>
         public static float Pulsate(float min, float max, float secs)
         {
@@ -394,7 +395,7 @@ namespace Platform_Engine
                 dec -= secs;
             }
 
-            return Math.Abs(dec - secs / 2) / secs;
+            return min + (max - min) * 2 * Math.Abs(dec - secs / 2) / secs;
         }
     }
 
