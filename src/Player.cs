@@ -187,7 +187,7 @@ namespace Platform_Engine
         {
             if (collisions.bottom)
             {
-                if (Gl.KeyDown(Keys.Right) || Gl.KeyDown(Keys.Left))
+                if (Gl.KeyDown(Keys.Right) || Gl.KeyDown(Keys.Left) || Gl.gamepad.ThumbSticks.Left.X != 0f)
                 {
                     SetAnimation(0, 4, 5, false); // creates the walk right or left animation
                 }
@@ -205,8 +205,8 @@ namespace Platform_Engine
                     SetAnimation(5, 8, 8, false); // create the falling animation
             }
 
-            if (Gl.KeyDown(Keys.Right)) facingLeft = false;
-            if (Gl.KeyDown(Keys.Left)) facingLeft = true;
+            if (Gl.KeyDown(Keys.Right) || Gl.gamepad.ThumbSticks.Left.X > 0) facingLeft = false;
+            if (Gl.KeyDown(Keys.Left) || Gl.gamepad.ThumbSticks.Left.X < 0) facingLeft = true;
 
             animationTimer++; // increment the animation timer
             // A delay of 5 shows each frame for 5 updates before advancing.
