@@ -24,7 +24,7 @@ namespace Platform_Engine {
         }
 
         public static void Initialize() {
-            player1 = new Player(level.playerStart, new Vector2(32, 32), Gl.Load("playersheet"));
+            player1 = new Player(level.playerStart, new Vector2(32, 32), Globals.Load("playersheet"));
 
             Editor.Initialize();
         }

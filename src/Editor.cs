@@ -48,7 +48,7 @@ namespace Platform_Engine {
         public static bool drawOnlyLayer = false;
 
         public static void LoadContent() {
-            objectTileSheet = Gl.Load("editorObjects");
+            objectTileSheet = Globals.Load("editorObjects");
         }
 
         public static void Initialize() {
@@ -56,16 +56,16 @@ namespace Platform_Engine {
 
         public static void Update() {
             // Ctrl chords come first, so Ctrl+S saves rather than moving the tile cursor down.
-            if (Gl.KeyDown(Keys.LeftControl) || Gl.KeyDown(Keys.RightControl)) {
-                if (Gl.KeyPress(Keys.S)) {
+            if (Globals.KeyDown(Keys.LeftControl) || Globals.KeyDown(Keys.RightControl)) {
+                if (Globals.KeyPress(Keys.S)) {
                     SaveLevel();
                     // Saving reloads the level, so the player is rebuilt at the possibly moved
                     // start point.
-                    Client.player1 = new Player(Client.level.playerStart, new Vector2(32, 32), Gl.Load("playersheet"));
+                    Client.player1 = new Player(Client.level.playerStart, new Vector2(32, 32), Globals.Load("playersheet"));
                 }
 
                 // Fills every layer of every cell, not only the current layer.
-                if (Gl.KeyPress(Keys.F)) {
+                if (Globals.KeyPress(Keys.F)) {
                     for (int x = 0; x < Client.level.width; x++) {
                         for (int y = 0; y < Client.level.height; y++) {
                             for (int i = 0; i < Client.level.numLayers; i++) {
@@ -75,20 +75,20 @@ namespace Platform_Engine {
                     }
                 }
 
-                if (Gl.KeyPress(Keys.N)) {
+                if (Globals.KeyPress(Keys.N)) {
                     Client.level.AddLayer();
                 }
             } else {
 
                 // Holding Shift turns off all painting and cursor input.
-                if (Gl.KeyDown(Keys.LeftShift) || Gl.KeyDown(Keys.RightShift)) { 
+                if (Globals.KeyDown(Keys.LeftShift) || Globals.KeyDown(Keys.RightShift)) { 
                 } else {
 
                     // Integer division by gridSize gives the cell under the mouse. For example,
                     // with gridSize 32, x 70 falls in cell 2.
                     int PX = (int)(View.MousePos.X / Client.level.gridSize);
                     int PY = (int)(View.MousePos.Y / Client.level.gridSize);
-                    if (Gl.mouse.LeftButton == ButtonState.Pressed) {
+                    if (Globals.mouse.LeftButton == ButtonState.Pressed) {
                         // Painting only happens inside the room. Mouse positions over the side
                         // panel fall outside these bounds.
                         if (PX > -1 && PX < Client.level.width && PY > -1 && PY < Client.level.height) {
@@ -114,7 +114,7 @@ namespace Platform_Engine {
                         }
                     }
 
-                    if (Gl.mouse.RightButton == ButtonState.Pressed) {
+                    if (Globals.mouse.RightButton == ButtonState.Pressed) {
                         if (PX > -1 && PX < Client.level.width && PY > -1 && PY < Client.level.height) {
                             if (placementType == 0) {
                                 // Right click erases an object by writing an empty None space with
@@ -131,29 +131,29 @@ namespace Platform_Engine {
 
                     if (PX >= 0 && PY >= 0 && PX < Client.level.width && PY < Client.level.height) {
 
-                        if (Gl.KeyPress(Keys.O)) {
+                        if (Globals.KeyPress(Keys.O)) {
                             // A sign placed with O always uses tile (4,2), whatever tile is
                             // selected.
                             Client.level.grid[PX, PY] = new GridSign(new Point(4, 2), "Edit Me");
                         }
-                        if (Gl.KeyPress(Keys.P)) {
+                        if (Globals.KeyPress(Keys.P)) {
                             Client.level.playerStart = new Point(PX, PY);
                         }
                     }
 
-                    if (Gl.MousePress(true)) {
+                    if (Globals.MousePress(true)) {
                         //Tilesheet
-                        if (new Rectangle(Client.level.width * Client.level.gridSize, 0, Client.level.tileSheet.Width, Client.level.tileSheet.Height).Contains(Gl.MousePos)) {
-                            int x = (Gl.MousePos.X - Client.level.width * Client.level.gridSize) / 16;
-                            int y = (Gl.MousePos.Y) / 16;
+                        if (new Rectangle(Client.level.width * Client.level.gridSize, 0, Client.level.tileSheet.Width, Client.level.tileSheet.Height).Contains(Globals.MousePos)) {
+                            int x = (Globals.MousePos.X - Client.level.width * Client.level.gridSize) / 16;
+                            int y = (Globals.MousePos.Y) / 16;
 
                             usingTile = new Point(x, y);
                         }
 
                         //Object spriteSheet
-                        if (new Rectangle(Client.level.width * Client.level.gridSize, Client.level.tileSheet.Height, objectTileSheet.Width, objectTileSheet.Height).Contains(Gl.MousePos)) {
-                            int x = (Gl.MousePos.X - Client.level.width * Client.level.gridSize) / 16;
-                            int y = (Gl.MousePos.Y - Client.level.tileSheet.Height) / 16;
+                        if (new Rectangle(Client.level.width * Client.level.gridSize, Client.level.tileSheet.Height, objectTileSheet.Width, objectTileSheet.Height).Contains(Globals.MousePos)) {
+                            int x = (Globals.MousePos.X - Client.level.width * Client.level.gridSize) / 16;
+                            int y = (Globals.MousePos.Y - Client.level.tileSheet.Height) / 16;
 
                             usingObjectPoint = new Point(x, y);
 
@@ -172,32 +172,32 @@ namespace Platform_Engine {
                     }
 
                     // WASD moves the tile cursor, clamped to the sheet's size in 16-pixel cells.
-                    if (Gl.KeyPress(Keys.W) && usingTile.Y > 0) {
+                    if (Globals.KeyPress(Keys.W) && usingTile.Y > 0) {
                         usingTile.Y--;
                     }
-                    if (Gl.KeyPress(Keys.S) && usingTile.Y < Client.level.tileSheet.Height / 16 - 1) {
+                    if (Globals.KeyPress(Keys.S) && usingTile.Y < Client.level.tileSheet.Height / 16 - 1) {
                         usingTile.Y++;
                     }
 
-                    if (Gl.KeyPress(Keys.A) && usingTile.X > 0) {
+                    if (Globals.KeyPress(Keys.A) && usingTile.X > 0) {
                         usingTile.X--;
                     }
-                    if (Gl.KeyPress(Keys.D) && usingTile.X < Client.level.tileSheet.Width / 16 - 1) {
+                    if (Globals.KeyPress(Keys.D) && usingTile.X < Client.level.tileSheet.Width / 16 - 1) {
                         usingTile.X++;
                     }
 
-                    if (Gl.KeyPress(Keys.D1)) {
+                    if (Globals.KeyPress(Keys.D1)) {
                         placementType = 0;
                     }
 
-                    if (Gl.KeyPress(Keys.D2)) {
+                    if (Globals.KeyPress(Keys.D2)) {
                         placementType = 1;
                     }
 
-                    if (Gl.mouse.ScrollWheelValue != Gl.mouseLast.ScrollWheelValue) {
+                    if (Globals.mouse.ScrollWheelValue != Globals.mouseLast.ScrollWheelValue) {
                         // The wheel value is divided by 60 per tick. A change smaller than 60 adds
                         // 0, and a large negative jump wraps straight to the last layer.
-                        int ticks = (Gl.mouse.ScrollWheelValue - Gl.mouseLast.ScrollWheelValue) / 60;
+                        int ticks = (Globals.mouse.ScrollWheelValue - Globals.mouseLast.ScrollWheelValue) / 60;
                         usingLayer += ticks;
 
                         if (usingLayer < 0)
@@ -208,7 +208,7 @@ namespace Platform_Engine {
                     }
 
                     // Only the left Alt key is read here.
-                    drawOnlyLayer = Gl.KeyDown(Keys.LeftAlt);
+                    drawOnlyLayer = Globals.KeyDown(Keys.LeftAlt);
                 }
 
             }
@@ -220,21 +220,21 @@ namespace Platform_Engine {
                         if (Client.level.getGridRec(new Point(i, j)).Intersects(Client.player1.colRec)) {
                             GridSign sign = (GridSign)Client.level.grid[i, j];
                             string curStr = sign.text;
-                            curStr += KeyString.GetStringFromKeys(Gl.keyboard, Gl.keyboardLast);
+                            curStr += KeyString.GetStringFromKeys(Globals.keyboard, Globals.keyboardLast);
                             // The typed keys are appended first, then Backspace removes the last
                             // character of the combined string.
-                            if (Gl.KeyPress(Keys.Back) && curStr.Length > 0) {
+                            if (Globals.KeyPress(Keys.Back) && curStr.Length > 0) {
 
                                 curStr = curStr.Remove(curStr.Length - 1, 1);
                             }
-                            if (Gl.KeyPress(Keys.Enter)) {
+                            if (Globals.KeyPress(Keys.Enter)) {
                                 curStr += "\n";
                             }
 
                             sign.text = curStr;
                             Client.level.grid[i, j] = sign;
 
-                            if (Gl.KeyPress(Keys.F5)) {
+                            if (Globals.KeyPress(Keys.F5)) {
                                 // F5 takes the sign's whole text as a tile sheet name.
                                 Client.level.SetTileSheet(sign.text);
                             }
@@ -254,7 +254,7 @@ namespace Platform_Engine {
         }
 
         public static void Draw() {
-            Gl.spriteBatch.Draw(Gl.dot, new Rectangle(Client.level.width * Client.level.gridSize, 0, Client.level.tileSheet.Width, Client.level.height*Client.level.gridSize), Color.Black);
+            Globals.spriteBatch.Draw(Globals.dot, new Rectangle(Client.level.width * Client.level.gridSize, 0, Client.level.tileSheet.Width, Client.level.height*Client.level.gridSize), Color.Black);
             int PX = (int)(View.MousePos.X / Client.level.gridSize);
             int PY = (int)(View.MousePos.Y / Client.level.gridSize);
 
@@ -263,22 +263,22 @@ namespace Platform_Engine {
 
             View.Draw(Client.level.tileSheet, new Rectangle(Client.level.width * Client.level.gridSize, 0, Client.level.tileSheet.Width, Client.level.tileSheet.Height), Color.White);
 
-            View.Draw(Gl.dot, new Rectangle(Client.level.width * Client.level.gridSize + 16 * usingTile.X, 16 * usingTile.Y, 16, 16), new Color(Color.Lerp(Color.Green, Color.Yellow, Gl.Pulsate(0, 1, 1)), .5f));
+            View.Draw(Globals.dot, new Rectangle(Client.level.width * Client.level.gridSize + 16 * usingTile.X, 16 * usingTile.Y, 16, 16), new Color(Color.Lerp(Color.Green, Color.Yellow, Globals.Pulsate(0, 1, 1)), .5f));
 
             View.Draw(objectTileSheet, new Rectangle(Client.level.width * Client.level.gridSize, Client.level.tileSheet.Height, objectTileSheet.Width, objectTileSheet.Height), Color.White);
 
-            View.Draw(Gl.dot, new Rectangle(Client.level.width * Client.level.gridSize + 16 * usingObjectPoint.X, Client.level.tileSheet.Height + 16 * usingObjectPoint.Y, 16, 16), new Color(Color.Lerp(Color.Green, Color.Yellow, Gl.Pulsate(0, 1, 1)), .5f));
+            View.Draw(Globals.dot, new Rectangle(Client.level.width * Client.level.gridSize + 16 * usingObjectPoint.X, Client.level.tileSheet.Height + 16 * usingObjectPoint.Y, 16, 16), new Color(Color.Lerp(Color.Green, Color.Yellow, Globals.Pulsate(0, 1, 1)), .5f));
 
-            if (placementType == 0) Gl.spriteBatch.DrawString(Gl.font, "Objects", Vector2.Zero, Color.White);
-            if (placementType == 1) Gl.spriteBatch.DrawString(Gl.font, "Tiles", Vector2.Zero, Color.White);
+            if (placementType == 0) Globals.spriteBatch.DrawString(Globals.font, "Objects", Vector2.Zero, Color.White);
+            if (placementType == 1) Globals.spriteBatch.DrawString(Globals.font, "Tiles", Vector2.Zero, Color.White);
 
             Vector2 worldCoords = new Vector2(Client.level.width*Client.level.gridSize, Client.level.tileSheet.Height + objectTileSheet.Height);
-            Gl.spriteBatch.DrawString(Gl.font, Client.worldGrid.X.ToString() + "," + Client.worldGrid.Y.ToString(), worldCoords, Color.White);
+            Globals.spriteBatch.DrawString(Globals.font, Client.worldGrid.X.ToString() + "," + Client.worldGrid.Y.ToString(), worldCoords, Color.White);
 
-            Gl.spriteBatch.DrawString(Gl.font, PX.ToString() + "," + PY.ToString(), new Vector2(worldCoords.X, worldCoords.Y+14), Color.White);
+            Globals.spriteBatch.DrawString(Globals.font, PX.ToString() + "," + PY.ToString(), new Vector2(worldCoords.X, worldCoords.Y+14), Color.White);
 
             // The counter is shown 1-based. Layers after the third are tinted green.
-            Gl.spriteBatch.DrawString(Gl.font, (usingLayer+1).ToString() + "/" + Client.level.numLayers.ToString(), new Vector2(worldCoords.X, worldCoords.Y + 28), usingLayer > 2 ? Color.Green : Color.White);
+            Globals.spriteBatch.DrawString(Globals.font, (usingLayer+1).ToString() + "/" + Client.level.numLayers.ToString(), new Vector2(worldCoords.X, worldCoords.Y + 28), usingLayer > 2 ? Color.Green : Color.White);
         }
     }
 }

@@ -52,17 +52,17 @@ namespace Platform_Engine
             // Create a new SpriteBatch, which can be used to draw textures.
             spriteBatch = new SpriteBatch(GraphicsDevice);
 
-            // Shared device, batch and content are published through Gl before anything that draws
+            // Shared device, batch and content are published through Globals before anything that draws
             // or loads uses them.
-            Gl.spriteBatch = spriteBatch;
-            Gl.Content = Content;
-            Gl.graphics = GraphicsDevice;
-            Gl.game = this;
+            Globals.spriteBatch = spriteBatch;
+            Globals.Content = Content;
+            Globals.graphics = GraphicsDevice;
+            Globals.game = this;
 
 
-            Gl.LoadContent();
+            Globals.LoadContent();
 
-            // Client starts after Gl content is loaded.
+            // Client starts after Globals content is loaded.
             Client.Initialize();
 
             pixelate = Content.Load<Effect>("pixelate");
@@ -90,18 +90,18 @@ namespace Platform_Engine
             if (gamePadState.Buttons.Back == ButtonState.Pressed)
                 this.Exit();
 
-            // Gl.UpdateBefore and UpdateAfter bracket Client.Update so press and release checks
+            // Globals.UpdateBefore and UpdateAfter bracket Client.Update so press and release checks
             // compare this frame with the last.
-            Gl.UpdateBefore();
-            Gl.gameTime = gameTime;
+            Globals.UpdateBefore();
+            Globals.gameTime = gameTime;
 
-            if(Gl.KeyPress(Keys.Escape)){
+            if(Globals.KeyPress(Keys.Escape)){
                 this.Exit();
             }
 
             Client.Update();
 
-            Gl.UpdateAfter();
+            Globals.UpdateAfter();
             base.Update(gameTime);
         }
 
@@ -113,7 +113,7 @@ namespace Platform_Engine
         {
             GraphicsDevice.Clear(Color.CornflowerBlue);
 
-            Gl.gameTime = gameTime;
+            Globals.gameTime = gameTime;
 
             // Deferred mode holds sprites until End, so the effect pass must stay open until after
             // spriteBatch.End draws them.

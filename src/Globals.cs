@@ -398,9 +398,4 @@ namespace Platform_Engine
             return min + (max - min) * 2 * Math.Abs(dec - secs / 2) / secs;
         }
     }
-
-    /// <summary>
-    /// The short name the rest of the game uses for Globals.
-    /// </summary>
-    class Gl : Globals { }
 }

@@ -82,7 +82,7 @@ namespace Platform_Engine
         public void SetTileSheet(string tileSheetRef)
         {
             this.tileSheetRef = tileSheetRef;
-            tileSheet = Gl.Load("TileSheets\\" + tileSheetRef);
+            tileSheet = Globals.Load("TileSheets\\" + tileSheetRef);
         }
         
         public void AddLayer()

@@ -89,7 +89,7 @@ namespace Platform_Engine
 
             // Releasing A while rising cuts upward speed to 40%, giving shorter jumps for short
             // presses.
-            if (velocity.Y < 0 && Gl.ButtonRelease(Buttons.A))
+            if (velocity.Y < 0 && Globals.ButtonRelease(Buttons.A))
             {
                 velocity.Y *= 0.4f;
             }
@@ -104,12 +104,12 @@ namespace Platform_Engine
 
             // Collision resolution must run after velocity is final for the frame, since it sets
             // the collisions flags read next frame.
-            Gl.MoveCollision(this,Client.level);
+            Globals.MoveCollision(this,Client.level);
 
 
             UpdateAnimation();
 
-            if (Gl.KeyPress(Keys.OemTilde)) { Reset(); }
+            if (Globals.KeyPress(Keys.OemTilde)) { Reset(); }
         }
 
         public void Reset()
@@ -130,13 +130,13 @@ namespace Platform_Engine
         {
             // keys used to control movement: up, left, and right
 
-            bool jumpKeys = Gl.KeyPress(Keys.Up) || Gl.ButtonPress(Buttons.A);
-            bool leftKeyDown = Gl.keyboard.IsKeyDown(Keys.Left);
-            bool rightKeyDown = Gl.keyboard.IsKeyDown(Keys.Right);
+            bool jumpKeys = Globals.KeyPress(Keys.Up) || Globals.ButtonPress(Buttons.A);
+            bool leftKeyDown = Globals.keyboard.IsKeyDown(Keys.Left);
+            bool rightKeyDown = Globals.keyboard.IsKeyDown(Keys.Right);
 
             // Counts frames a direction has been held by key or stick; any release resets it to 0.
-            if (!leftKeyDown && !(Gl.gamepad.ThumbSticks.Left.X < 0)) leftButtonTime = 0; else leftButtonTime++;
-            if (!rightKeyDown && !(Gl.gamepad.ThumbSticks.Left.X > 0)) rightButtonTime = 0; else rightButtonTime++;
+            if (!leftKeyDown && !(Globals.gamepad.ThumbSticks.Left.X < 0)) leftButtonTime = 0; else leftButtonTime++;
+            if (!rightKeyDown && !(Globals.gamepad.ThumbSticks.Left.X > 0)) rightButtonTime = 0; else rightButtonTime++;
 
             if (collisions.bottom) // on ground
             {
@@ -144,24 +144,24 @@ namespace Platform_Engine
                 if (leftKeyDown) { velocity.X = Math.Max(-maxGroundVelocity, velocity.X - groundMoveSpeed); }
                 // Stick input adds on top of keys, scaled by deflection, and is clamped to the
                 // same ground limit.
-                if (Gl.gamepad.ThumbSticks.Left.X != 0f) { velocity.X = MathHelper.Clamp(velocity.X + (Player.groundMoveSpeed) * Gl.gamepad.ThumbSticks.Left.X, -maxGroundVelocity, maxGroundVelocity); }
+                if (Globals.gamepad.ThumbSticks.Left.X != 0f) { velocity.X = MathHelper.Clamp(velocity.X + (Player.groundMoveSpeed) * Globals.gamepad.ThumbSticks.Left.X, -maxGroundVelocity, maxGroundVelocity); }
                 // Friction applies only when nothing pushes in the direction of motion; Min and
                 // Max stop it at 0 rather than reversing.
-                if (!leftKeyDown && velocity.X < 0 && Gl.gamepad.ThumbSticks.Left.X >= 0) { velocity.X = Math.Min(velocity.X + groundFriction, 0); }
-                if (!rightKeyDown && velocity.X > 0 && Gl.gamepad.ThumbSticks.Left.X <= 0) { velocity.X = Math.Max(velocity.X - groundFriction, 0); }
+                if (!leftKeyDown && velocity.X < 0 && Globals.gamepad.ThumbSticks.Left.X >= 0) { velocity.X = Math.Min(velocity.X + groundFriction, 0); }
+                if (!rightKeyDown && velocity.X > 0 && Globals.gamepad.ThumbSticks.Left.X <= 0) { velocity.X = Math.Max(velocity.X - groundFriction, 0); }
             }
             else // in air
             {
                 if (rightKeyDown) { velocity.X += airMoveSpeed; }
                 if (leftKeyDown) { velocity.X -= airMoveSpeed; }
-                if (Gl.gamepad.ThumbSticks.Left.X != 0f) 
+                if (Globals.gamepad.ThumbSticks.Left.X != 0f) 
                 {
-                    float xAxis = Gl.gamepad.ThumbSticks.Left.X;
+                    float xAxis = Globals.gamepad.ThumbSticks.Left.X;
                     // Against a wall, stick push toward the side wall counts only after holding
                     // over 10 frames.
                     if ((xAxis > 0 && (!collisions.left || rightButtonTime > 10)) || (xAxis < 0 && (!collisions.right || leftButtonTime > 10))) 
                     {
-                        velocity.X += airMoveSpeed * Gl.gamepad.ThumbSticks.Left.X; 
+                        velocity.X += airMoveSpeed * Globals.gamepad.ThumbSticks.Left.X; 
                     }
 
 
@@ -187,7 +187,7 @@ namespace Platform_Engine
         {
             if (collisions.bottom)
             {
-                if (Gl.KeyDown(Keys.Right) || Gl.KeyDown(Keys.Left) || Gl.gamepad.ThumbSticks.Left.X != 0f)
+                if (Globals.KeyDown(Keys.Right) || Globals.KeyDown(Keys.Left) || Globals.gamepad.ThumbSticks.Left.X != 0f)
                 {
                     SetAnimation(0, 4, 5, false); // creates the walk right or left animation
                 }
@@ -205,8 +205,8 @@ namespace Platform_Engine
                     SetAnimation(5, 8, 8, false); // create the falling animation
             }
 
-            if (Gl.KeyDown(Keys.Right) || Gl.gamepad.ThumbSticks.Left.X > 0) facingLeft = false;
-            if (Gl.KeyDown(Keys.Left) || Gl.gamepad.ThumbSticks.Left.X < 0) facingLeft = true;
+            if (Globals.KeyDown(Keys.Right) || Globals.gamepad.ThumbSticks.Left.X > 0) facingLeft = false;
+            if (Globals.KeyDown(Keys.Left) || Globals.gamepad.ThumbSticks.Left.X < 0) facingLeft = true;
 
             animationTimer++; // increment the animation timer
             // A delay of 5 shows each frame for 5 updates before advancing.

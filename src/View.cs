@@ -27,7 +27,7 @@ namespace Platform_Engine
         public static float ClampTop = -float.MaxValue;
         public static float ClampBottom = float.MaxValue;
 
-        public static Vector2 actualScreenSize { get { return new Vector2(Gl.graphics.Viewport.Width, Gl.graphics.Viewport.Height); } }
+        public static Vector2 actualScreenSize { get { return new Vector2(Globals.graphics.Viewport.Width, Globals.graphics.Viewport.Height); } }
         public static Vector2 actualScreenCenter { get { return actualScreenSize / 2; } }
         /// <summary>
         /// Visible world area: at zoom 2 on an 800x640 viewport this is 400x320 world units.
@@ -120,7 +120,7 @@ namespace Platform_Engine
         /// <summary>
         /// Mouse position converted to world coordinates.
         /// </summary>
-        public static Vector2 MousePos { get { return worldPos(new Vector2(Gl.MousePos.X, Gl.MousePos.Y)); } }
+        public static Vector2 MousePos { get { return worldPos(new Vector2(Globals.MousePos.X, Globals.MousePos.Y)); } }
 
         // reform of draw functions
         public static void Draw(Texture2D texture, Vector2 position, Color color)
@@ -153,7 +153,7 @@ namespace Platform_Engine
         /// </summary>
         public static void Draw(Texture2D texture, Vector2 position, Rectangle? sourceRectangle, Color color, float rotation, Vector2 origin, Vector2 scale, SpriteEffects effects, float layerDepth)
         {
-            Gl.spriteBatch.Draw(texture, relPos(position), sourceRectangle, color, rotation, origin, scale * zoom, effects, layerDepth);
+            Globals.spriteBatch.Draw(texture, relPos(position), sourceRectangle, color, rotation, origin, scale * zoom, effects, layerDepth);
    
         }
 
@@ -183,7 +183,7 @@ namespace Platform_Engine
         /// </summary>
         public static void Draw(Texture2D texture, Rectangle rectangle, Rectangle? sourceRectangle, Color color, float rotation, Vector2 origin, SpriteEffects effects, float layerDepth)
         {
-            Gl.spriteBatch.Draw(texture, relRec(rectangle), sourceRectangle, color, rotation, origin, effects, layerDepth);
+            Globals.spriteBatch.Draw(texture, relRec(rectangle), sourceRectangle, color, rotation, origin, effects, layerDepth);
         }
 
         

@@ -32,7 +32,7 @@ namespace Platform_Engine
             viewMatrix = Matrix.CreateLookAt(position, lookAt, cameraUp);
 
             // Near plane 1 and far plane 5000; geometry outside that depth range is clipped.
-            projMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver4, Gl.graphics.Viewport.AspectRatio, 1.0f, 5000.0f);        
+            projMatrix = Matrix.CreatePerspectiveFieldOfView(MathHelper.PiOver4, Globals.graphics.Viewport.AspectRatio, 1.0f, 5000.0f);        
         }
        
         public static Vector3 lookAt { 

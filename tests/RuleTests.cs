@@ -29,14 +29,14 @@ namespace Platform_Engine
         public void LandingFromTheAirKeepsFortyPercentOfTheRunAndWalkingKeepsAll()
         {
             Player player = PlayerMoving(105, 570, 5, 10);
-            Gl.MoveCollision(player, Client.level);
+            Globals.MoveCollision(player, Client.level);
             Assert.Equal(608 - 32, player.position.Y);
             Assert.Equal(0, player.velocity.Y);
             Assert.Equal(2, player.velocity.X, 3);
             Assert.True(player.collisions.bottom);
 
             player.velocity = new Vector2(5, 1);
-            Gl.MoveCollision(player, Client.level);
+            Globals.MoveCollision(player, Client.level);
             Assert.Equal(608 - 32, player.position.Y);
             Assert.Equal(5, player.velocity.X);
         }
@@ -45,20 +45,20 @@ namespace Platform_Engine
         public void ACeilingStopsTheRiseAndAWallStopsTheRun()
         {
             Player player = PlayerMoving(96, 36, 0, -8);
-            Gl.MoveCollision(player, Client.level);
+            Globals.MoveCollision(player, Client.level);
             Assert.Equal(32, player.position.Y);
             Assert.Equal(0, player.velocity.Y);
             Assert.True(player.collisions.top);
 
             player = PlayerMoving(574, 288, 5, 0);
-            Gl.MoveCollision(player, Client.level);
+            Globals.MoveCollision(player, Client.level);
             Assert.Equal(608 - 32, player.position.X);
             Assert.Equal(0, player.velocity.X);
             Assert.True(player.collisions.right);
 
             // The level given is checked to its own width, here wider than the room loaded.
             player = PlayerMoving(894, 288, 5, 0);
-            Gl.MoveCollision(player, LevelHandler.CreateEmptyLevel(30, 20, 1, Point.Zero));
+            Globals.MoveCollision(player, LevelHandler.CreateEmptyLevel(30, 20, 1, Point.Zero));
             Assert.Equal(928 - 32, player.position.X);
         }
 
@@ -68,7 +68,7 @@ namespace Platform_Engine
             // Moving left into the wall with its head 2 pixels into the wall cell (0,5): the cell
             // under that one is wall too, so the player is pushed out sideways, not down.
             Player player = PlayerMoving(34, 190, -5, 0);
-            Gl.MoveCollision(player, Client.level);
+            Globals.MoveCollision(player, Client.level);
             Assert.Equal(32, player.position.X);
             Assert.Equal(190, player.position.Y);
             Assert.Equal(0, player.velocity.X);
@@ -77,9 +77,9 @@ namespace Platform_Engine
         [Fact]
         public void IntersectionDepthPointsTheWayOutAndTouchingGivesZero()
         {
-            Assert.Equal(new Vector2(-2, -10), Gl.GetIntersectionDepth(new Rectangle(0, 0, 10, 10), new Rectangle(8, 0, 10, 10)));
-            Assert.Equal(new Vector2(2, 4), Gl.GetIntersectionDepth(new Rectangle(8, 6, 10, 10), new Rectangle(0, 0, 10, 10)));
-            Assert.Equal(Vector2.Zero, Gl.GetIntersectionDepth(new Rectangle(0, 0, 10, 10), new Rectangle(10, 0, 10, 10)));
+            Assert.Equal(new Vector2(-2, -10), Globals.GetIntersectionDepth(new Rectangle(0, 0, 10, 10), new Rectangle(8, 0, 10, 10)));
+            Assert.Equal(new Vector2(2, 4), Globals.GetIntersectionDepth(new Rectangle(8, 6, 10, 10), new Rectangle(0, 0, 10, 10)));
+            Assert.Equal(Vector2.Zero, Globals.GetIntersectionDepth(new Rectangle(0, 0, 10, 10), new Rectangle(10, 0, 10, 10)));
         }
 
         [Fact]
