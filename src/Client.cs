@@ -68,7 +68,7 @@ namespace Platform_Engine {
 
 
         public static void GotoLevel(Point worldPos) {
-            level = LevelHandler.LoadLevel2(worldPos);
+            level = LevelHandler.LoadLevel(worldPos);
             worldGrid = worldPos;
 
             View.ClampLeft = 0;
@@ -84,13 +84,13 @@ namespace Platform_Engine {
                 //down
                 player1.position.Y = 0;
                Editor.SaveLevel();
-               level = LevelHandler.LoadLevel2(new Point(worldGrid.X, worldGrid.Y + 1));
+               level = LevelHandler.LoadLevel(new Point(worldGrid.X, worldGrid.Y + 1));
                player1.enterPos = player1.position;
                worldGrid.Y++;
             }else if (direction == Direction.up) {
                 //up
                 Editor.SaveLevel();
-                level = LevelHandler.LoadLevel2(new Point(worldGrid.X, worldGrid.Y - 1));
+                level = LevelHandler.LoadLevel(new Point(worldGrid.X, worldGrid.Y - 1));
                 // For up and left, the player is placed against the far edge of the new room,
                 // which requires the new level's size to be known first.
                 player1.position.Y = level.height*level.gridSize - player1.size.Y;
@@ -99,7 +99,7 @@ namespace Platform_Engine {
             }else if (direction == Direction.left) {
                 //left
                 Editor.SaveLevel();
-                level = LevelHandler.LoadLevel2(new Point(worldGrid.X - 1,worldGrid.Y));
+                level = LevelHandler.LoadLevel(new Point(worldGrid.X - 1,worldGrid.Y));
                 player1.position.X = level.width * level.gridSize - player1.size.X;
                 player1.enterPos = player1.position;
                 worldGrid.X--;
@@ -107,7 +107,7 @@ namespace Platform_Engine {
                 //right
                 player1.position.X = 0;
                 Editor.SaveLevel();
-                level = LevelHandler.LoadLevel2(new Point(worldGrid.X + 1, worldGrid.Y));
+                level = LevelHandler.LoadLevel(new Point(worldGrid.X + 1, worldGrid.Y));
                 player1.enterPos = player1.position;
                 worldGrid.X++;
             }

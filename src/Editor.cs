@@ -249,8 +249,8 @@ namespace Platform_Engine {
         /// so earlier references to the old level object go stale.
         /// </summary>
         public static void SaveLevel() {
-            LevelHandler.SaveLevel2(Client.level, Client.worldGrid);
-            Client.level = LevelHandler.LoadLevel2(Client.worldGrid);
+            LevelHandler.SaveLevel(Client.level, Client.worldGrid);
+            Client.level = LevelHandler.LoadLevel(Client.worldGrid);
         }
 
         public static void Draw() {

@@ -19,7 +19,7 @@ namespace Platform_Engine
         /// row. Cells are split by "|", and each cell holds "type,tileX,tileY", then an X,Y pair per
         /// layer, then the sign text for signs.
         /// </summary>
-        public static Level LoadLevel2(Point worldGrid)
+        public static Level LoadLevel(Point worldGrid)
         {
             // The world grid coordinates are joined with no separator, so (3,4) reads
             // Levels/L34.txt under the content root. When either has more than one digit an
@@ -67,7 +67,7 @@ namespace Platform_Engine
                             //graphics
                             int index = 0;
                             // index ends on the last layer's Y column, so sign text is read from
-                            // the column right after the layers. This matches where SaveLevel2
+                            // the column right after the layers. This matches where SaveLevel
                             // writes it.
                             for (int i = 0; i < numLayers; i++)
                             {
@@ -111,10 +111,10 @@ namespace Platform_Engine
         }
 
         /// <summary>
-        /// Writes the layout that LoadLevel2 reads. An existing file at the same path is
+        /// Writes the layout that LoadLevel reads. An existing file at the same path is
         /// overwritten.
         /// </summary>
-        public static void SaveLevel2(Level level, Point worldGrid)
+        public static void SaveLevel(Level level, Point worldGrid)
         {
             string path = Path.Combine(Globals.Content.RootDirectory, "Levels", "L" + worldGrid.X + (Math.Abs(worldGrid.X) < 10 && Math.Abs(worldGrid.Y) < 10 ? "" : "_") + worldGrid.Y + ".txt");
             using (StreamWriter outFile = new StreamWriter(path))

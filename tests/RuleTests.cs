@@ -95,13 +95,13 @@ namespace Platform_Engine
         public void RoomFilesLoadUnknownCellsEmptyStopShortOfRowsAndDefaultToTheWalledRoom()
         {
             File.WriteAllLines(GameRun.RoomFile(6, 6), new[] { "1,1,tileSheet,3,0,0", "9,1,0,0,0,0,0,0,0" });
-            Assert.Equal(gridType.None, LevelHandler.LoadLevel2(new Point(6, 6)).grid[0, 0].type);
+            Assert.Equal(gridType.None, LevelHandler.LoadLevel(new Point(6, 6)).grid[0, 0].type);
 
             File.WriteAllLines(GameRun.RoomFile(7, 7), new[] { "1,2,tileSheet,3,0,0", "1,1,0,0,0,0,0,0,0" });
-            Exception error = Assert.Throws<Exception>(() => LevelHandler.LoadLevel2(new Point(7, 7)));
+            Exception error = Assert.Throws<Exception>(() => LevelHandler.LoadLevel(new Point(7, 7)));
             Assert.Equal("No line at 1", error.Message);
 
-            Level room = LevelHandler.LoadLevel2(new Point(8, 8));
+            Level room = LevelHandler.LoadLevel(new Point(8, 8));
             Assert.True(room.IsSolid(0, 0) && room.IsSolid(19, 19) && room.IsSolid(0, 10) && room.IsSolid(10, 0));
             Assert.False(room.IsSolid(1, 1));
             Assert.Equal(new Point(1, 1), room.playerStart);
@@ -112,10 +112,10 @@ namespace Platform_Engine
         public void SavedRoomsKeepTheirOwnFilesAndSignTextWithCommasAndBars()
         {
             Client.level.grid[2, 1] = new GridSign(new Point(4, 2), "a,b|c");
-            LevelHandler.SaveLevel2(Client.level, new Point(1, 23));
-            LevelHandler.SaveLevel2(LevelHandler.CreateEmptyLevel(20, 20, 3, Point.Zero), new Point(12, 3));
+            LevelHandler.SaveLevel(Client.level, new Point(1, 23));
+            LevelHandler.SaveLevel(LevelHandler.CreateEmptyLevel(20, 20, 3, Point.Zero), new Point(12, 3));
 
-            Level room = LevelHandler.LoadLevel2(new Point(1, 23));
+            Level room = LevelHandler.LoadLevel(new Point(1, 23));
             Assert.Equal(5, room.numLayers);
             Assert.Equal("a,b|c", ((GridSign)room.grid[2, 1]).text);
         }
