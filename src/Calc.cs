@@ -28,13 +28,13 @@ namespace Platform_Engine
             }
 
 
-            float zRot = (float)Math.Sin(zDirU);
+            float z = (float)Math.Sin(zDirU);
             float cosZ = (float)Math.Cos(zDirU);
             float x = cosZ * (float)Math.Cos(xDirU);
             float y = cosZ * (float)Math.Sin(xDirU);
 
 
-            return new Vector3(x, y, zRot);
+            return new Vector3(x, y, z);
         }
     }
 }

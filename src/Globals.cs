@@ -104,15 +104,15 @@ namespace Platform_Engine
 
                             if (overlap != Vector2.Zero)
                             {
-                                float widthY = Math.Abs(overlap.X);
-                                float heightY = Math.Abs(overlap.Y);
+                                float overlapWidth = Math.Abs(overlap.X);
+                                float overlapHeight = Math.Abs(overlap.Y);
                                 bool yRes = false;
 
                                 // The overlap is resolved along the shallower axis. A thin
                                 // vertical overlap means landing or bumping a ceiling. If no
                                 // vertical push happens, the code falls through to the horizontal
                                 // push.
-                                if (heightY < widthY)
+                                if (overlapHeight < overlapWidth)
                                 {
                                     // The player lands only if it started above the tile's centre
                                     // and the cell above is open. This stops a snap onto tile tops

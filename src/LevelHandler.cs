@@ -126,32 +126,32 @@ namespace Platform_Engine
                     string line = "";
                     for (int x = 0; x < level.width; x++)
                     {
-                        // seperator builds the whole cell, with a leading "|" on every cell but
+                        // cell holds the whole cell's text, with a leading "|" on every cell but
                         // the first.
-                        string seperator = x == 0 ? "" : "|";
+                        string cell = x == 0 ? "" : "|";
 
                         if (level.grid[x, y].type == gridType.None)
                         {
-                            seperator += "0," + level.grid[x, y].tile.X + "," + level.grid[x, y].tile.Y;
+                            cell += "0," + level.grid[x, y].tile.X + "," + level.grid[x, y].tile.Y;
 
                         }
 
                         else if (level.grid[x, y].type == gridType.Block)
                         {
-                            seperator += "1," + level.grid[x, y].tile.X + "," + level.grid[x, y].tile.Y;
+                            cell += "1," + level.grid[x, y].tile.X + "," + level.grid[x, y].tile.Y;
                         }
 
                         else if (level.grid[x, y].type == gridType.Sign)
                         {
-                            seperator += "2," + level.grid[x, y].tile.X + "," + level.grid[x, y].tile.Y;
+                            cell += "2," + level.grid[x, y].tile.X + "," + level.grid[x, y].tile.Y;
                         }
 
                         // Every layer is written for every cell, so each row has the same column
                         // count per cell except for signs.
                         for (int z = 0; z < level.numLayers; z++)
                         {
-                            seperator += ",";
-                            seperator += level.layers[z][x, y].X + "," + level.layers[z][x, y].Y;
+                            cell += ",";
+                            cell += level.layers[z][x, y].X + "," + level.layers[z][x, y].Y;
                         }
 
                         // The sign text goes last. ConvertStringBack keeps the text on one line so
@@ -159,9 +159,9 @@ namespace Platform_Engine
                         if (level.grid[x, y].type == gridType.Sign)
                         {
                             GridSign sign = (GridSign)level.grid[x, y];
-                            seperator += "," +  ConvertStringBack(sign.text);
+                            cell += "," +  ConvertStringBack(sign.text);
                         }
-                        line += seperator;
+                        line += cell;
                     }
                     outFile.WriteLine(line);
                 }
