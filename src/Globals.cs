@@ -378,7 +378,7 @@ namespace Platform_Engine
 
         public static Color RandomColor()
         {
-            return new Color((byte)rand.Next(0, 255), (byte)rand.Next(0, 255), (byte)rand.Next(0, 255), (byte)255);
+            return new Color((byte)rand.Next(0, 255), (byte)rand.Next(0, 255), (byte)rand.Next(0, 255), 255);
         }
 
         /// <summary>

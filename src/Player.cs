@@ -144,7 +144,7 @@ namespace Platform_Engine
                 if (leftKeyDown) { velocity.X = Math.Max(-maxGroundVelocity, velocity.X - groundMoveSpeed); }
                 // Stick input adds on top of keys, scaled by deflection, and is clamped to the
                 // same ground limit.
-                if (Globals.gamepad.ThumbSticks.Left.X != 0f) { velocity.X = MathHelper.Clamp(velocity.X + (Player.groundMoveSpeed) * Globals.gamepad.ThumbSticks.Left.X, -maxGroundVelocity, maxGroundVelocity); }
+                if (Globals.gamepad.ThumbSticks.Left.X != 0f) { velocity.X = MathHelper.Clamp(velocity.X + groundMoveSpeed * Globals.gamepad.ThumbSticks.Left.X, -maxGroundVelocity, maxGroundVelocity); }
                 // Friction applies only when nothing pushes in the direction of motion; Min and
                 // Max stop it at 0 rather than reversing.
                 if (!leftKeyDown && velocity.X < 0 && Globals.gamepad.ThumbSticks.Left.X >= 0) { velocity.X = Math.Min(velocity.X + groundFriction, 0); }

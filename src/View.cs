@@ -39,10 +39,10 @@ namespace Platform_Engine
         /// The side properties are world coordinates of the visible edges, half a screen either
         /// side of position.
         /// </summary>
-        public static float LeftSide { get { Vector2 rel = (position - new Vector2(screenCenter.X, screenCenter.Y)); return rel.X; } }
-        public static float RightSide { get { Vector2 rel = (position + new Vector2(screenCenter.X, screenCenter.Y)); return rel.X; } }
-        public static float BottomSide { get { Vector2 rel = (position + new Vector2(screenCenter.X, screenCenter.Y)); return rel.Y; } }
-        public static float TopSide{ get { Vector2 rel = (position - new Vector2(screenCenter.X, screenCenter.Y)); return rel.Y; } }
+        public static float LeftSide { get { return position.X - screenCenter.X; } }
+        public static float RightSide { get { return position.X + screenCenter.X; } }
+        public static float BottomSide { get { return position.Y + screenCenter.Y; } }
+        public static float TopSide{ get { return position.Y - screenCenter.Y; } }
 
         // initialise gameplay view (don't call this in an update method, likely in the intialize method
         public static void Initialize()
