@@ -258,8 +258,7 @@ namespace Platform_Engine {
             int PX = (int)(View.MousePos.X / Client.level.gridSize);
             int PY = (int)(View.MousePos.Y / Client.level.gridSize);
 
-            // The cursor preview uses a fixed 32-pixel cell rather than gridSize.
-            if (PX >= 0 && PY >= 0 && PX < Client.level.width && PY < Client.level.height) View.Draw(Client.level.tileSheet, new Rectangle(PX * 32, PY * 32, 32, 32), new Rectangle(usingTile.X * 16, usingTile.Y * 16, 16, 16), new Color(Color.White, .5f));
+            if (PX >= 0 && PY >= 0 && PX < Client.level.width && PY < Client.level.height) View.Draw(Client.level.tileSheet, Client.level.getGridRec(PX, PY), new Rectangle(usingTile.X * 16, usingTile.Y * 16, 16, 16), new Color(Color.White, .5f));
 
             View.Draw(Client.level.tileSheet, new Rectangle(Client.level.width * Client.level.gridSize, 0, Client.level.tileSheet.Width, Client.level.tileSheet.Height), Color.White);
 
