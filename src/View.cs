@@ -100,8 +100,8 @@ namespace Platform_Engine
         // functions for easy use of view
         public static Vector2 relPos(Vector2 worldPos)
         {
-            // World to screen pixels; inverse of worldPos only when zoom is 1, since worldPos
-            // subtracts actualScreenCenter rather than screenCenter * zoom.
+            // World to screen pixels; the inverse of worldPos, since actualScreenCenter is
+            // screenCenter * zoom.
             return ((worldPos - position + screenCenter) * zoom);
         }
 
