@@ -15,16 +15,23 @@ namespace Platform_Engine
     {
 
         /// <summary>
+        /// The world grid coordinates are joined with no separator, so (3,4) is Levels/L34.txt
+        /// under the content root. When either has more than one digit an underscore parts them,
+        /// so (1,23) and (12,3) are L1_23.txt and L12_3.txt.
+        /// </summary>
+        private static string LevelPath(Point worldGrid)
+        {
+            return Path.Combine(Globals.Content.RootDirectory, "Levels", "L" + worldGrid.X + (Math.Abs(worldGrid.X) < 10 && Math.Abs(worldGrid.Y) < 10 ? "" : "_") + worldGrid.Y + ".txt");
+        }
+
+        /// <summary>
         /// Format: a header line "width,height,tileSheet,layers,startX,startY", then one line per
         /// row. Cells are split by "|", and each cell holds "type,tileX,tileY", then an X,Y pair per
         /// layer, then the sign text for signs.
         /// </summary>
         public static Level LoadLevel(Point worldGrid)
         {
-            // The world grid coordinates are joined with no separator, so (3,4) reads
-            // Levels/L34.txt under the content root. When either has more than one digit an
-            // underscore parts them, so (1,23) and (12,3) read L1_23.txt and L12_3.txt.
-            string path = Path.Combine(Globals.Content.RootDirectory, "Levels", "L" + worldGrid.X + (Math.Abs(worldGrid.X) < 10 && Math.Abs(worldGrid.Y) < 10 ? "" : "_") + worldGrid.Y + ".txt");
+            string path = LevelPath(worldGrid);
             Level level;
             if (File.Exists(path))
             {
@@ -116,7 +123,7 @@ namespace Platform_Engine
         /// </summary>
         public static void SaveLevel(Level level, Point worldGrid)
         {
-            string path = Path.Combine(Globals.Content.RootDirectory, "Levels", "L" + worldGrid.X + (Math.Abs(worldGrid.X) < 10 && Math.Abs(worldGrid.Y) < 10 ? "" : "_") + worldGrid.Y + ".txt");
+            string path = LevelPath(worldGrid);
             using (StreamWriter outFile = new StreamWriter(path))
             {
                 outFile.WriteLine(level.width + "," + level.height + "," + level.tileSheetRef + "," + level.numLayers + "," + level.playerStart.X + "," + level.playerStart.Y);
